@@ -500,28 +500,4 @@ namespace CurveHandler.Windows
         }
         #endregion
     }
-
-    /// <summary>
-    /// BreakpointIndex is -1 for an added point, and Breakpoint is null for a deleted one.
-    /// </summary>
-    public class BreakpointEventArgs : EventArgs
-    {
-        public int BreakpointIndex { get; private set; }
-        public Breakpoint Breakpoint { get; private set; }
-        public BreakpointTableEventType EventType { get; private set; }
-
-        public enum BreakpointTableEventType
-        {
-            BreakpointAdded,
-            BreakpointDeleted,
-            BreakpointEdited
-        }
-
-        public BreakpointEventArgs(int breakpointIndex, Breakpoint breakpoint, BreakpointTableEventType type)
-        {
-            BreakpointIndex = breakpointIndex;
-            Breakpoint = breakpoint;
-            EventType = type;
-        }
-    }
 }

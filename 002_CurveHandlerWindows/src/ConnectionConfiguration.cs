@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using CurveHandler.PCL;
 
 namespace CurveHandler.Windows {
     /// <summary>
@@ -114,6 +115,13 @@ namespace CurveHandler.Windows {
                     connectionConfigurationChanged = true;
                 }
             }
+        }
+
+        /// <summary>
+        /// The instrument described by the settings file of the named model, with no link attached.
+        /// </summary>
+        public Instrument PopulateConfigurations(string instrumentName) {
+            return InstrumentConfigurator.ConfigureInstrument(instrumentName, null);
         }
 
         public bool SaveConnectionConfiguration() {

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Configuration;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Runtime.InteropServices;
 using CurveHandler.PCL;
-using CurveHandler.Windows.UI;
 using log4net;
 
 namespace CurveHandler.Windows.Services
@@ -27,14 +27,14 @@ namespace CurveHandler.Windows.Services
 
 
         /// <summary>
-        /// Calls GetApplicationConnection, so this blocks on a web request. It throws if the host
-        /// resolves to fewer than two addresses.
+        /// Calls GetApplicationConnection, so this blocks on a web request. The IP address is the
+        /// host's last resolved address, which is its only one on a single-address host.
         /// </summary>
         public CurveUser GetUserInformation()
         {
             var curveUser = new CurveUser();
             curveUser.MacAddress = Dns.GetHostAddresses(Dns.GetHostName())[0].ToString();
-            curveUser.IpAddress = Dns.GetHostAddresses(Dns.GetHostName())[1].ToString();
+            curveUser.IpAddress = Dns.GetHostAddresses(Dns.GetHostName()).Last().ToString();
             curveUser.UserName = Environment.UserName;
             curveUser.NumberOfDownloads = 0;
             curveUser.MaxVCodeRequests = ConfigurationManager.AppSettings["MaxVCodeRequests"];
