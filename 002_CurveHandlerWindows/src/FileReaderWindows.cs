@@ -125,7 +125,8 @@ namespace CurveHandler.Windows
             var curve = new Curve();
             GetHeader(lines, curve);
             GetBreakpoints(lines, curve);
-            
+
+            curve.Filename = filename;
             return curve;
         }
 
