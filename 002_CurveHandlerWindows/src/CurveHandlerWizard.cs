@@ -806,7 +806,7 @@ namespace CurveHandler.Windows
 			{
 				// The cached slot list takes the new curve name, so loading another curve shows
 				// the updated name.
-				curveLists.OverWriteCurve(cmbCurveNames.SelectedIndex, CurrentCurve.Name);
+				curveLists.OverWriteCurve(currentCurveLocation, CurrentCurve.Name);
 			}
 			catch (OperationFailedException e)
 			{

@@ -51,11 +51,11 @@ namespace InstrumentSimulator
         public Instrument Settings { get; }
         public int GpibAddress { get; }
 
-        /// <summary>Listens on 127.0.0.1: TCP port 7777 and the GPIB bus endpoint.</summary>
-        public void Start(string busEndpoint)
+        /// <summary>Listens on the GPIB bus endpoint and, unless told not to, on 127.0.0.1:7777.</summary>
+        public void Start(string busEndpoint, bool listenOnTcp = true)
         {
             int colon = busEndpoint.LastIndexOf(':');
-            Listen(new IPEndPoint(IPAddress.Loopback, TcpPort), false);
+            if (listenOnTcp) Listen(new IPEndPoint(IPAddress.Loopback, TcpPort), false);
             Listen(new IPEndPoint(IPAddress.Parse(busEndpoint.Substring(0, colon)), int.Parse(busEndpoint.Substring(colon + 1))), true);
         }
 

@@ -22,15 +22,32 @@ namespace CurveHandler.Tests
         /// <summary>Called with each dialog (not a message box) that opens, to fill and close it.</summary>
         public static Action<Form> OnDialog;
 
-        public static void Run(Action body)
+        private static readonly System.Collections.Concurrent.BlockingCollection<Action> work = new System.Collections.Concurrent.BlockingCollection<Action>();
+
+        /// <summary>
+        /// One UI thread for every test, as the program has one: forms keep their thread's message
+        /// queue, and Application.Exit's quit message stays on it.
+        /// </summary>
+        static Ui()
         {
-            Exception failure = null;
             var thread = new Thread(() =>
             {
                 SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                 var timer = new System.Windows.Forms.Timer { Interval = 100 };
                 timer.Tick += (s, e) => AnswerOpenForms();
                 timer.Start();
+                foreach (var action in work.GetConsumingEnumerable()) action();
+            }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+        }
+
+        public static void Run(Action body)
+        {
+            Exception failure = null;
+            var done = new ManualResetEventSlim();
+            work.Add(() =>
+            {
                 try
                 {
                     body();
@@ -41,16 +58,15 @@ namespace CurveHandler.Tests
                 }
                 finally
                 {
-                    timer.Stop();
                     foreach (var form in Application.OpenForms.Cast<Form>().ToList()) form.Dispose();
+                    Application.DoEvents();
                     Messages.Clear();
                     Answer = "OK";
                     OnDialog = null;
+                    done.Set();
                 }
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
+            done.Wait();
             if (failure != null) throw new Exception(failure.Message, failure);
         }
 
@@ -76,31 +92,40 @@ namespace CurveHandler.Tests
             Field<Button>(owner, buttonName).PerformClick();
         }
 
-        private static bool answering;
+        private static readonly HashSet<Form> handling = new HashSet<Form>();
 
+        /// <summary>
+        /// Answers each open message box and hands each other modal dialog to OnDialog, one call at
+        /// a time for each dialog.
+        /// </summary>
         private static void AnswerOpenForms()
         {
-            if (answering) return;
-            answering = true;
-            try
+            foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal && !handling.Contains(f)).ToList())
             {
-                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
+                var buttons = All(form).OfType<Button>().ToList();
+                if (form.GetType().Name == "MessageBoxForm")
                 {
-                    var buttons = All(form).OfType<Button>().ToList();
-                    if (form.GetType().Name == "MessageBoxForm")
-                    {
-                        Messages.Add(string.Join(" ", All(form).Where(c => !(c is Button)).Select(c => c.Text).Concat(new[] { Text(form) }).Where(t => !string.IsNullOrEmpty(t))));
-                        (buttons.FirstOrDefault(b => b.Text.Replace("&", "") == Answer) ?? buttons.First()).PerformClick();
-                    }
-                    else
-                    {
-                        OnDialog?.Invoke(form);
-                    }
+                    Messages.Add(string.Join(" ", All(form).Where(c => !(c is Button)).Select(c => c.Text).Concat(new[] { Text(form) }).Where(t => !string.IsNullOrEmpty(t))));
+                    (buttons.FirstOrDefault(b => b.Text.Replace("&", "") == Answer) ?? buttons.First()).PerformClick();
                 }
-            }
-            finally
-            {
-                answering = false;
+                else if (OnDialog != null)
+                {
+                    // Run from the dialog's own loop, not this tick, so that the timer ticks on
+                    // inside any message box the handler opens.
+                    var onDialog = OnDialog;
+                    handling.Add(form);
+                    form.BeginInvoke(new Action(() =>
+                    {
+                        try
+                        {
+                            onDialog(form);
+                        }
+                        finally
+                        {
+                            handling.Remove(form);
+                        }
+                    }));
+                }
             }
         }
 
