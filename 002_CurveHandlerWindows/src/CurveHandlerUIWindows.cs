@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.IO.Ports;
@@ -347,7 +348,7 @@ namespace CurveHandler.Windows
         /// <summary>
         /// Lets the user pick one of the given slots; -1 when cancelled.
         /// </summary>
-        private int ChooseCurveLocation(System.Collections.Generic.IReadOnlyList<string> curveNames, out string curveName)
+        private int ChooseCurveLocation(IReadOnlyList<string> curveNames, out string curveName)
         {
             curveName = null;
             using (var dialog = new CurveNamesDialog())
