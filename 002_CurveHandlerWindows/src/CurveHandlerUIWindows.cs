@@ -291,7 +291,7 @@ namespace CurveHandler.Windows
                 {
                     throw new IOException(Resources.UnsupportedInstrumentErrorMessage);
                 }
-                var modelNumber = idString.Substring(idString.IndexOf("MODEL", StringComparison.Ordinal) + 5, 3);
+                var modelNumber = CurveHandlerWizard.GetModelNumberFromIDString(idString);
                 if (!modelNumber.Equals(connected.ModelNum))
                 {
                     if (MessageBox.Show(Resources.IncorrectInstrumentWarning + modelNumber + "?", Resources.WarningCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes)

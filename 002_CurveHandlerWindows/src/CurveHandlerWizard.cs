@@ -160,7 +160,7 @@ namespace CurveHandler.Windows
 			return new GpibComm(address);
 		}
 
-		private static string GetModelNumberFromIDString(string idString)
+		internal static string GetModelNumberFromIDString(string idString)
 		{
 			// Returns the three characters right after "MODEL". For an ID reply containing
 			// "MODEL123," it returns "123". Callers must confirm "MODEL" is present first, and at
