@@ -33,6 +33,7 @@ namespace CurveHandler.Windows
         public CurveHandlerUIWindows()
         {
             InitializeComponent();
+            BreakpointGrid.AddStandardColumnsToDataGridView();
             CurveUser = curveHandlerSecurity.GetUserInformation();
             progressReporter = new WindowsProgressReporter(ProgressBar, ProgressBarLabel);
             // Web download is offered only when the API check reported no errors; otherwise the

@@ -229,10 +229,18 @@ namespace CurveHandler.Tests
                 Connect(window, "GPIB", "12");
                 ChooseSlot("1 - DT-470");
                 Press(window, "ReadButton");
+                var grid = Ui.Field<BreakpointGridView>(window, "BreakpointGrid");
                 Ui.Until(() => window.CurrentCurve != null);
-                Assert.Equal(5, window.CurrentCurve.NumBreakpoints);
-                Assert.True(Ui.Field<BreakpointGridView>(window, "BreakpointGrid").ReadOnly);
+                Assert.Equal(6, grid.Rows.Count);
+                Assert.Equal(0.09062, grid.Rows[1].Cells[1].Value);
+                Assert.Equal(4.2, grid.Rows[5].Cells[2].Value);
+                Assert.True(grid.ReadOnly);
+                Assert.False(grid.Columns[0].Visible);
                 Assert.EndsWith("READ ONLY", window.Text);
+
+                Open(window, Files.Copy("standard/D100002.curve"));
+                Assert.Equal(5, grid.Rows.Count);
+                Assert.True(grid.Columns[0].Visible);
             });
         }
 
