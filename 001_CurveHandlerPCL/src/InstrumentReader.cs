@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Threading.Tasks;
 
@@ -62,12 +63,12 @@ namespace CurveHandler.PCL {
                     // and fewer than two fields throws.
                     var breakpoint = s.Length == 2
                                          ? new Breakpoint {
-                                                              Sensor = double.Parse(s[ 0 ]), 
-                                                              Temperature = double.Parse(s[ 1 ])
+                                                              Sensor = double.Parse(s[ 0 ], CultureInfo.InvariantCulture), 
+                                                              Temperature = double.Parse(s[ 1 ], CultureInfo.InvariantCulture)
                                          } : new Breakpoint {
-                                                                Sensor = double.Parse(s[ 0 ]), 
-                                                                Temperature = double.Parse(s[ 1 ]), 
-                                                                Curvature = double.Parse(s[ 2 ])
+                                                                Sensor = double.Parse(s[ 0 ], CultureInfo.InvariantCulture), 
+                                                                Temperature = double.Parse(s[ 1 ], CultureInfo.InvariantCulture), 
+                                                                Curvature = double.Parse(s[ 2 ], CultureInfo.InvariantCulture)
                                          };
                     // A zero point ends the curve early; progress is pushed to the maximum so the
                     // bar completes.

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Threading.Tasks;
 
 namespace CurveHandler.PCL {
@@ -100,11 +101,11 @@ namespace CurveHandler.PCL {
                 // Six decimals, in exponent form where the instrument accepts it. For example 1.5
                 // becomes 1.500000E+000 or 1.500000.
                 string format = instrument.ExpSupported ? "{0:E6}" : "{0:F6}";
-                string sensor = string.Format(format, bp.Sensor);
-                string temp = string.Format(format, bp.Temperature);
+                string sensor = string.Format(CultureInfo.InvariantCulture, format, bp.Sensor);
+                string temp = string.Format(CultureInfo.InvariantCulture, format, bp.Temperature);
                 // Curvature is only sent for spline formats.
                 if(curve.IsSpline) {
-                    curvature = string.Format(format, bp.Curvature);
+                    curvature = string.Format(CultureInfo.InvariantCulture, format, bp.Curvature);
                 }
 
                 string command = CurvePointCommand

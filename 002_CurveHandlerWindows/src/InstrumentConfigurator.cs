@@ -1,6 +1,7 @@
 namespace CurveHandler.Windows
 {
     using System;
+    using System.Globalization;
     using System.IO;
     using System.Runtime.Serialization;
     using System.Windows.Forms;
@@ -170,8 +171,8 @@ namespace CurveHandler.Windows
                 // reply leave GetCurveSet.
                 Breakpoint breakpoint = new Breakpoint
                 {
-                    Sensor = double.Parse(currentBreakpoint[0]),
-                    Temperature = double.Parse(currentBreakpoint[1])
+                    Sensor = double.Parse(currentBreakpoint[0], CultureInfo.InvariantCulture),
+                    Temperature = double.Parse(currentBreakpoint[1], CultureInfo.InvariantCulture)
                 };
                 return breakpoint.IsZero();
             }

@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using CurveHandler.PCL;
 using CurveHandler.Windows;
 using Xunit;
@@ -10,7 +12,9 @@ namespace CurveHandler.Tests
     [Collection("stands")]
     public class InstrumentTests
     {
-        public InstrumentTests(Stands stands) { }
+        private readonly Stands stands;
+
+        public InstrumentTests(Stands stands) { this.stands = stands; }
 
         private static Curve SplineCurve()
         {
@@ -51,6 +55,34 @@ namespace CurveHandler.Tests
                 Assert.Contains("30 - User Curve", curveSet.UserCurveList);
                 Assert.DoesNotContain("30 - User Curve", curveSet.NonEmptyUserCurveList);
                 Assert.Equal(0, new InstrumentReader(instrument).ReadCurveFromInstrumentAsync(30, progress).Result.NumBreakpoints);
+            }
+        }
+
+        [Fact]
+        public void ACommaDecimalCultureStillSendsAndReadsDotDecimals()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            using (var instrument = InstrumentConfigurator.ConfigureInstrument("PrisaDex Model 372", new TcpCommWindows("127.0.0.1")))
+            {
+                instrument.Comm.Open();
+                var curve = SplineCurve();
+                Curve readBack;
+                CurveSet curveSet;
+                CultureInfo.DefaultThreadCurrentCulture = Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
+                try
+                {
+                    new InstrumentWriter(new WaiterWindows(), instrument).WriteCurveToInstrumentAsync(curve, 32, new SilentProgress()).Wait();
+                    readBack = new InstrumentReader(instrument).ReadCurveFromInstrumentAsync(32, new SilentProgress()).Result;
+                    curveSet = InstrumentConfigurator.GetCurveSet(instrument, new SilentProgress());
+                }
+                finally
+                {
+                    CultureInfo.DefaultThreadCurrentCulture = null;
+                    Thread.CurrentThread.CurrentCulture = culture;
+                }
+                Assert.Equal("125,150,0.002", stands.Instrument.Execute("CRVPT?32,2"));
+                AssertSameCurve(curve, readBack);
+                Assert.Contains("1 - DT-470", curveSet.StandardCurveList);
             }
         }
 
