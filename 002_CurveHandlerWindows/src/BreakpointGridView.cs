@@ -134,8 +134,6 @@ namespace CurveHandler.Windows
         #region Rebuild function
         public void Rebuild(IProgressReporter progressReporter, Curve curve, bool readOnly)
         {
-            ReadOnly = readOnly;
-
             // Input stays disabled while rows are cleared and refilled. The scroll position is
             // saved before the rows change and restored afterwards.
             Enabled = false;
@@ -144,10 +142,16 @@ namespace CurveHandler.Windows
 
             ConfigureGridViewColumns(curve);
 
+            // Set once the columns exist, so that the button column is there to hide.
+            ReadOnly = readOnly;
+
             // Validation of later edits uses this curve's rule on negative sensor values.
             NegativeSensorValuesAllowed = curve.NegativeSensorValuesAllowed;
 
             PopulateBreakpointsGridView(progressReporter, curve);
+
+            // The rows just written hold the curve's own values, so no row is dirty.
+            rowDataDirty = false;
 
             RestoreSelectedRow();
 
@@ -249,10 +253,17 @@ namespace CurveHandler.Windows
             base.OnRowValidated(e);
         }
 
+        protected override void OnRowEnter(DataGridViewCellEventArgs e)
+        {
+            // A snapshot belongs to the row it was taken in.
+            currentBreakpoint = null;
+            base.OnRowEnter(e);
+        }
+
         protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
         {
             // This is set by any value change, including values written by AddGridViewRow. It is
-            // cleared only when a table-changed event is raised or Return commits a row.
+            // cleared when a table-changed event is raised, Return commits a row or a rebuild ends.
             rowDataDirty = true;
             base.OnCellValueChanged(e);
         }
@@ -273,13 +284,14 @@ namespace CurveHandler.Windows
                 else if (CurrentCell.IsInEditMode 
                     && CurrentCell.ColumnIndex == TemperatureColNumber)
                 {
-                    // Replace cell value with original value
-                    Rows[CurrentCell.RowIndex].Cells[SensorUnitColNumber].Value =
-                        currentBreakpoint.Sensor;
+                    // Replace cell value with original value, when this row's sensor was edited
+                    if (currentBreakpoint != null)
+                        Rows[CurrentCell.RowIndex].Cells[SensorUnitColNumber].Value =
+                            currentBreakpoint.Sensor;
 
                     // The sensor cell gets back the value from the snapshot taken when editing of
-                    // the sensor column began. CancelEdit then drops the temperature edit, and
-                    // EndEdit leaves edit mode.
+                    // the sensor column began in this row. CancelEdit then drops the temperature
+                    // edit, and EndEdit leaves edit mode.
                     CancelEdit();
                     EndEdit();
                 }

@@ -485,14 +485,15 @@ namespace CurveHandler.Windows
 			savedConnection.GPIBEnabled = rbGPIB.Checked;
 			savedConnection.InstrumentName = wizInstrumentComboBox.Text;
 			savedConnection.ComPort = cmbComPort.Text;
-			// An empty baud or GPIB field leaves the previously saved value unchanged.
+			// An empty baud field, or an empty or non-numeric GPIB field, leaves the previously
+			// saved value unchanged.
 			if (!string.IsNullOrEmpty(cmbBaudRate.Text))
 			{
 				savedConnection.BaudRate = int.Parse(cmbBaudRate.Text);
 			}
-			if (!string.IsNullOrEmpty(txtGPIBAddress.Text))
+			if (int.TryParse(txtGPIBAddress.Text, out var gpibAddress))
 			{
-				savedConnection.GPIBAddress = int.Parse(txtGPIBAddress.Text);
+				savedConnection.GPIBAddress = gpibAddress;
 			}
 			savedConnection.IpAddress = txtIPHostname.Text;
 			savedConnection.SaveConnectionConfiguration();
@@ -595,13 +596,13 @@ namespace CurveHandler.Windows
 			ICommunicator comm;
 			if (rbSerial.Checked)
 			{
-				comm = ConfigureSerialComm(cmbComPort.SelectedItem.ToString());
+				comm = ConfigureSerialComm(Convert.ToString(cmbComPort.SelectedItem));
 			}
 			else if (rbGPIB.Checked)
 			{
 				comm = ConfigureGPIBComm(txtGPIBAddress.Text);
 			}
-			else if (rbTCPIP.Enabled)
+			else if (rbTCPIP.Checked)
 			{
 				comm = ConfigureTcpComm(txtIPHostname.Text);
 			}
@@ -633,7 +634,7 @@ namespace CurveHandler.Windows
 			return getCurveListTask.Result;
 		}
 
-		private void WizInstrumentNext(object sender, CancelEventArgs e)
+		private async void WizInstrumentNext(object sender, CancelEventArgs e)
 		{
 			Cursor.Current = Cursors.WaitCursor;
 			imgRetrieve.Visible = true;
@@ -644,7 +645,7 @@ namespace CurveHandler.Windows
 				instrument?.Dispose();
 				instrument = ConnectToInstrument();
 				var idString = GetInstrumentId();
-				LoadWritePage(idString);
+				await LoadWritePage(idString);
 				SaveConnectionSettings();
 			}
 			catch (OperationFailedException ex)
@@ -688,7 +689,7 @@ namespace CurveHandler.Windows
 			throw new OperationFailedException(CannotConnectToInstrument);
 		}
 
-		private async void LoadWritePage(string idString)
+		private async Task LoadWritePage(string idString)
 		{
 			// Finish stays disabled until the curve slots have been read, and is restored to Auto
 			// at the end of the try block.
@@ -748,6 +749,7 @@ namespace CurveHandler.Windows
 
 		private async void OnFinishClick(object sender, CancelEventArgs e)
 		{
+			var written = false;
 			try
 			{
 				ProgressReporter.ResetProgress();
@@ -755,7 +757,7 @@ namespace CurveHandler.Windows
 				wizWriteFile.BackButtonEnabled = eWizardButtonState.False;
 				// The target slot number is derived from the selected slot name.
 				currentCurveLocation = common.GetLocationByCurveName(cmbCurveNames.SelectedItem.ToString());
-				await WriteCurveToDevice();
+				written = await WriteCurveToDevice();
 			}
 			catch (OperationFailedException ex)
 			{
@@ -767,16 +769,20 @@ namespace CurveHandler.Windows
 			}
 			finally
 			{
-				ResetUIControlsAfterCurveWrite();
 				ProgressReporter.ResetProgress();
-				var message = "Curve file " + CurrentCurve.Name.Trim() + " write is complete for device PrisaDex Model " + instrument.ModelNum.Trim() + ".";
-				MessageBox.Show(message, "Write Completed", MessageBoxButtons.OK, MessageBoxIcon.Information);
+				// The slot list and the completion message follow a write that went through.
+				if (written)
+				{
+					ResetUIControlsAfterCurveWrite();
+					var message = "Curve file " + CurrentCurve.Name.Trim() + " write is complete for device PrisaDex Model " + instrument.ModelNum.Trim() + ".";
+					MessageBox.Show(message, "Write Completed", MessageBoxButtons.OK, MessageBoxIcon.Information);
+				}
 				WizardPrompt();
 
 			}
 		}
 
-		private async Task WriteCurveToDevice()
+		private async Task<bool> WriteCurveToDevice()
 		{
 			var waiter = new WaiterWindows();
 			var instrumentWriter = new InstrumentWriter(waiter, instrument);
@@ -789,6 +795,7 @@ namespace CurveHandler.Windows
 			{
 				var writeTask = instrumentWriter.WriteCurveToInstrumentAsync(CurrentCurve, currentCurveLocation, ProgressReporter);
 				await writeTask;
+				return true;
 			}
 			catch (OperationFailedException ex)
 			{
@@ -798,6 +805,7 @@ namespace CurveHandler.Windows
 			{
 				LogAndShowError(ex);
 			}
+			return false;
 		}
 
 		private void ResetUIControlsAfterCurveWrite()
@@ -872,7 +880,7 @@ namespace CurveHandler.Windows
 					{
 						cmbComPort.SelectedIndex = cmbComPort.Items.IndexOf(savedConnection.ComPort);
 					}
-					cmbBaudRate.SelectedItem = savedConnection.BaudRate.ToString(CultureInfo.InvariantCulture);
+					cmbBaudRate.SelectedItem = savedConnection.BaudRate;
 				}
 				// Checking a radio button unchecks the others in the same group, so the saved
 				// flags are applied one after another.

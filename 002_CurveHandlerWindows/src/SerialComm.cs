@@ -53,7 +53,7 @@ namespace CurveHandler.Windows
                     Handshake = Handshake.None
                 };
             }
-            catch (FormatException e)
+            catch (ArgumentException e)
             {
                 // The port is not opened here. A busy or missing port fails later in Open.
                 throw new OperationFailedException(ConnectionError, e);
@@ -83,7 +83,7 @@ namespace CurveHandler.Windows
                     Handshake = Handshake.None
                 };
             }
-            catch (FormatException e)
+            catch (ArgumentException e)
             {
                 throw new OperationFailedException(ConnectionError, e);
             }

@@ -118,6 +118,19 @@ namespace CurveHandler.Tests
                 Open(window, Files.Copy("standard/X100001.340"));
                 var grid = Ui.Field<BreakpointGridView>(window, "BreakpointGrid");
 
+                // Escape in a temperature cell keeps the row's own sensor, after a sensor edit in
+                // another row as before any.
+                var sensors = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value).ToList();
+                grid.CurrentCell = grid.Rows[2].Cells[2];
+                grid.BeginEdit(true);
+                Grid(grid, "ProcessDialogKey", Keys.Escape);
+                grid.CurrentCell = grid.Rows[1].Cells[1];
+                grid.BeginEdit(true);
+                grid.CurrentCell = grid.Rows[3].Cells[2];
+                grid.BeginEdit(true);
+                Grid(grid, "ProcessDialogKey", Keys.Escape);
+                Assert.Equal(sensors, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value));
+
                 grid.Rows[0].Cells[1].Value = "1.5";
                 grid.Rows[0].Cells[2].Value = "400";
                 Grid(grid, "OnCellContentClick", new DataGridViewCellEventArgs(0, 0));
@@ -237,6 +250,11 @@ namespace CurveHandler.Tests
                 Assert.True(grid.ReadOnly);
                 Assert.False(grid.Columns[0].Visible);
                 Assert.EndsWith("READ ONLY", window.Text);
+
+                var newGrid = new BreakpointGridView { AllowUserToAddRows = false };
+                newGrid.Rebuild(new SilentProgress(), window.CurrentCurve, true);
+                Assert.Equal(6, newGrid.Rows.Count);
+                Assert.False(newGrid.Columns[0].Visible);
 
                 Open(window, Files.Copy("standard/D100002.curve"));
                 Assert.Equal(5, grid.Rows.Count);

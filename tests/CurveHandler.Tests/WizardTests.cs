@@ -133,6 +133,13 @@ namespace CurveHandler.Tests
                 Assert.Equal("Unable to connect to the instrument.", Ui.Messages.Single());
                 Assert.Same(Page(wizard, "wizInstruments"), wizard.CurrentPage);
 
+                Ui.Messages.Clear();
+                Ui.Field<ComboBox>(wizard, "cmbComPort").Items.Clear();
+                Ui.Field<RadioButton>(wizard, "rbSerial").Checked = true;
+                WizardButton(wizard, "buttonNext").PerformClick();
+                Assert.Equal("Unable to connect to the instrument.", Ui.Messages.Single());
+                Assert.Same(Page(wizard, "wizInstruments"), wizard.CurrentPage);
+
                 ChooseConnection(wizard, "372", "GPIB", "12");
                 WizardButton(wizard, "buttonNext").PerformClick();
                 Assert.Same(Page(wizard, "wizWriteFile"), wizard.CurrentPage);
@@ -196,6 +203,16 @@ namespace CurveHandler.Tests
                 Assert.Equal("1.02,77,0", stands.Instrument.Execute("CRVPT?24,3"));
                 var curveLists = Ui.Field<CurveSet>(wizard, "curveLists");
                 Assert.Contains("24 - DT-670-SD", curveLists.NonEmptyUserCurveList);
+
+                var failing = WizardOnInstrumentsPage(Files.Copy("standard/X100001.340"));
+                ChooseConnection(failing, "372", "TCP", "127.0.0.1");
+                WizardButton(failing, "buttonNext").PerformClick();
+                Ui.Until(() => Ui.Field<ComboBox>(failing, "cmbCurveNames").Enabled);
+                Ui.Field<Instrument>(failing, "instrument").Comm.Close();
+                Ui.Messages.Clear();
+                WizardButton(failing, "buttonFinish").PerformClick();
+                Ui.Until(() => failing.CurrentPage == Page(failing, "wizWelcome"));
+                Assert.Equal(new[] { "Unable to communicate with the instrument.", "Would you like to load another curve file?" }, Ui.Messages);
             });
         }
 

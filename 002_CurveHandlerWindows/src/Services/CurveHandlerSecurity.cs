@@ -33,7 +33,7 @@ namespace CurveHandler.Windows.Services
         public CurveUser GetUserInformation()
         {
             var curveUser = new CurveUser();
-            curveUser.MacAddress = Dns.GetHostAddresses(Dns.GetHostName())[0].ToString();
+            curveUser.MacAddress = NetworkInterface.GetAllNetworkInterfaces().Select(n => n.GetPhysicalAddress().ToString()).FirstOrDefault(address => address.Length > 0);
             curveUser.IpAddress = Dns.GetHostAddresses(Dns.GetHostName()).Last().ToString();
             curveUser.UserName = Environment.UserName;
             curveUser.NumberOfDownloads = 0;
