@@ -157,8 +157,8 @@ namespace CurveHandler.Windows
         }
 
         /// <summary>
-        /// Writes the file to the temp folder, hands its path to the host, deletes the file and
-        /// closes the dialog, then records the download with the service.
+        /// Writes the file to the temp folder, hands its path to the host, records the download
+        /// with the service, then deletes the file and closes the dialog.
         /// </summary>
         private void BtnImport_Click(object sender, EventArgs e)
         {
@@ -192,17 +192,8 @@ namespace CurveHandler.Windows
                     // open it.
                     curveHandlerUIWindows?.OpenFile(filePath);
                     curveHandlerWizard?.OpenFile(filePath);
-
-                    // The file is removed only after OpenFile has returned on each host.
-                    if (File.Exists(tempLocation))
-                    {
-                        File.Delete(tempLocation);
-                    }
-
-                    Close();
-
-                    // This is posted after the file is opened, removed and the dialog closed, so a
-                    // failed post is only reported.
+                    // This is posted after the file is opened. If the post throws, the cleanup and
+                    // Close below are skipped.
                     var diagUrl = currentUser.ApiBaseUri + "createusertofileentry";
 
                     var data = new NameValueCollection();
@@ -215,6 +206,14 @@ namespace CurveHandler.Windows
                         data.Add("apiKey", currentUser.ApiKey);
                         var response = webClient.UploadValues(diagUrl, "POST", data);
                     }
+
+                    // The file is removed only after OpenFile has returned on each host.
+                    if (File.Exists(tempLocation))
+                    {
+                        File.Delete(tempLocation);
+                    }
+
+                    Close();
                 }
                 else
                 {
