@@ -12,5 +12,5 @@ mono stubs/InstrumentSimulator/bin/Debug/net48/InstrumentSimulator.exe "${SIM_MO
 sim=$!
 trap 'kill $web $sim 2>/dev/null' EXIT
 sleep 1
-cd 002_CurveHandlerWindows/bin/Debug/net48
+cd CurveHandler.Windows/bin/Debug/net48
 mono CurveHandler.Windows.exe
