@@ -110,7 +110,7 @@ namespace CurveHandler.Windows
                 Columns.Add("Curvature", "Curvature");
 
             else if (!isSpline && ColumnCount == 4)
-                Columns.RemoveAt(3);
+                Columns.RemoveAt(CurvatureColNumber);
         }
 
         public void PopulateBreakpointsGridView(IProgressReporter progressReporter, Curve curve)
@@ -359,7 +359,7 @@ namespace CurveHandler.Windows
 
             // Curvature is read only when the spline column exists; otherwise it keeps the
             // Breakpoint default.
-            if (Columns.Count == 4)
+            if (Columns.Count == CurvatureColNumber + 1)
             {
                 currentBreakpoint.Curvature =
                     double.Parse(Rows[rowIndex].Cells[CurvatureColNumber].Value.ToString());

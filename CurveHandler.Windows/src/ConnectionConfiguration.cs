@@ -173,18 +173,18 @@ namespace CurveHandler.Windows {
                     fileStream = configFile.OpenRead();
                     // The deserialized copy runs through the property setters and so marks itself
                     // changed; only its values are taken over.
-                    ConnectionConfiguration temp = (ConnectionConfiguration)deserializer.Deserialize(fileStream);
+                    ConnectionConfiguration savedConfiguration = (ConnectionConfiguration)deserializer.Deserialize(fileStream);
 
                     // Fields are assigned directly so loading does not set the dirty flag and does
                     // not cause an immediate resave.
-                    serialEnabled = temp.SerialEnabled;
-                    gpibEnabled = temp.GPIBEnabled;
-                    tcpEnabled = temp.TcpEnabled;
-                    instrumentName = temp.InstrumentName;
-                    comPort = temp.ComPort;
-                    baudRate = temp.BaudRate;
-                    gpibAddress = temp.GPIBAddress;
-                    instrumentIpAddress = temp.IpAddress;
+                    serialEnabled = savedConfiguration.SerialEnabled;
+                    gpibEnabled = savedConfiguration.GPIBEnabled;
+                    tcpEnabled = savedConfiguration.TcpEnabled;
+                    instrumentName = savedConfiguration.InstrumentName;
+                    comPort = savedConfiguration.ComPort;
+                    baudRate = savedConfiguration.BaudRate;
+                    gpibAddress = savedConfiguration.GPIBAddress;
+                    instrumentIpAddress = savedConfiguration.IpAddress;
                     loaded = true;
                 }
             }

@@ -438,7 +438,7 @@ namespace CurveHandler.Windows
 			if (rb.Name == rbTCPIP.Name)
 			{
 				cmbComPort.Enabled = !rb.Checked;
-				cmbBaudRate.Enabled = !rb.Checked;;
+				cmbBaudRate.Enabled = !rb.Checked;
 				txtGPIBAddress.Enabled = !rb.Checked;
 			}
 		}
@@ -629,9 +629,7 @@ namespace CurveHandler.Windows
 			// The progress maximum is the higher of the last user and last standard curve
 			// locations.
 			ProgressReporter.StartProgress(Math.Max(instrument.LastUserCurveLoc, instrument.LastStandardCurveLoc), Properties.Resources.ReadingCurveNamesMessage);
-			var getCurveListTask = Task<CurveSet>.Factory.StartNew(() => InstrumentConfigurator.GetCurveSet(instrument, ProgressReporter));
-			await getCurveListTask;
-			return getCurveListTask.Result;
+			return await Task<CurveSet>.Factory.StartNew(() => InstrumentConfigurator.GetCurveSet(instrument, ProgressReporter));
 		}
 
 		private async void WizInstrumentNext(object sender, CancelEventArgs e)
@@ -793,8 +791,7 @@ namespace CurveHandler.Windows
 			ProgressReporter.StartProgress(CurrentCurve.NumBreakpoints, Properties.Resources.WritingBreakpointsMessage);
 			try
 			{
-				var writeTask = instrumentWriter.WriteCurveToInstrumentAsync(CurrentCurve, currentCurveLocation, ProgressReporter);
-				await writeTask;
+				await instrumentWriter.WriteCurveToInstrumentAsync(CurrentCurve, currentCurveLocation, ProgressReporter);
 				return true;
 			}
 			catch (OperationFailedException ex)

@@ -13,8 +13,7 @@ namespace CurveHandler.Windows
 
         public async Task WriteToFileAsync(Curve curve)
         {
-            Task writeTask = Task.Factory.StartNew(() => WriteCurveToFile(curve));
-            await writeTask;
+            await Task.Factory.StartNew(() => WriteCurveToFile(curve));
         }
 
         private void WriteCurveToFile(Curve curve)
@@ -64,11 +63,11 @@ namespace CurveHandler.Windows
         private string GetDotCurveLine(Breakpoint bp, bool spline)
         {
             string temp = bp.Temperature.ToString("0.000000E+00", CultureInfo.InvariantCulture);
-            string unit = bp.Sensor.ToString("0.000000E+00", CultureInfo.InvariantCulture);
-            string second = spline ? "\t" + bp.Curvature.ToString("0.000000E+00", CultureInfo.InvariantCulture) : string.Empty;
+            string sensor = bp.Sensor.ToString("0.000000E+00", CultureInfo.InvariantCulture);
+            string curvature = spline ? "\t" + bp.Curvature.ToString("0.000000E+00", CultureInfo.InvariantCulture) : string.Empty;
             // Sensor comes first, then temperature, matching the .curve reader. For example, 1.5
             // gives "1.500000E+00".
-            return unit + "\t" + temp + second;
+            return sensor + "\t" + temp + curvature;
         }
 
         private string GetHeaderDotCurve(Curve curve)

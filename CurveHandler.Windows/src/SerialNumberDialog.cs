@@ -79,7 +79,7 @@ namespace CurveHandler.Windows
         /// Any failure, including a network error or a bad JSON reply, is shown and logged, and the
         /// previous NewRequest is left as it was.
         /// </summary>
-        private void GetFileByName(object sender, EventArgs e)
+        private void GetFileBySerialNumber(object sender, EventArgs e)
         {
             try
             {
@@ -183,18 +183,15 @@ namespace CurveHandler.Windows
                         File.Delete(tempLocation);
                     }
 
-                    var res = NewRequest.CurveFileBytes;
-                    File.WriteAllBytes(tempLocation, res);
-                    
+                    File.WriteAllBytes(tempLocation, NewRequest.CurveFileBytes);
 
-                    var filePath = tempLocation;
                     // Only the hosts that were supplied open the file; if both were supplied, both
                     // open it.
-                    curveHandlerUIWindows?.OpenFile(filePath);
-                    curveHandlerWizard?.OpenFile(filePath);
+                    curveHandlerUIWindows?.OpenFile(tempLocation);
+                    curveHandlerWizard?.OpenFile(tempLocation);
                     // This is posted after the file is opened. If the post throws, the cleanup and
                     // Close below are skipped.
-                    var diagUrl = currentUser.ApiBaseUri + "createusertofileentry";
+                    var entryUrl = currentUser.ApiBaseUri + "createusertofileentry";
 
                     var data = new NameValueCollection();
 
@@ -204,7 +201,7 @@ namespace CurveHandler.Windows
                         data.Add("serialNumber", NewRequest.SerialNumber);
                         data.Add("verificationCode", NewRequest.VerificationCode);
                         data.Add("apiKey", currentUser.ApiKey);
-                        var response = webClient.UploadValues(diagUrl, "POST", data);
+                        webClient.UploadValues(entryUrl, "POST", data);
                     }
 
                     // The file is removed only after OpenFile has returned on each host.
@@ -281,7 +278,7 @@ namespace CurveHandler.Windows
             this.btnSubmitSerial.TabIndex = 0;
             this.btnSubmitSerial.Text = "Submit";
             this.btnSubmitSerial.UseVisualStyleBackColor = true;
-            this.btnSubmitSerial.Click += new System.EventHandler(this.GetFileByName);
+            this.btnSubmitSerial.Click += new System.EventHandler(this.GetFileBySerialNumber);
             // 
             // txtSerialNumEntry
             // 

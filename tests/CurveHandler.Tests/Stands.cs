@@ -9,7 +9,7 @@ using Xunit;
 namespace CurveHandler.Tests
 {
     /// <summary>
-    /// The stand-ins the jobs need, started once in this process: the curve web service at the
+    /// The stand-ins the tests need, started once in this process: the curve web service at the
     /// App.config address, a simulated Model 372 on TCP port 7777 and GPIB address 12 of the
     /// default bus, and a simulated Model 340 at GPIB address 12 of a second bus.
     /// </summary>
