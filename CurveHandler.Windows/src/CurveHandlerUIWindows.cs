@@ -295,7 +295,7 @@ namespace CurveHandler.Windows
                 var modelNumber = CurveHandlerWizard.GetModelNumberFromIDString(idString);
                 if (!modelNumber.Equals(connected.ModelNum))
                 {
-                    if (MessageBox.Show(Resources.IncorrectInstrumentWarning + modelNumber + "?", Resources.WarningCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes)
+                    if (!CurveHandlerWizard.UserConfirmsNewInstrumentModelNumber(modelNumber))
                     {
                         comm.Dispose();
                         return;

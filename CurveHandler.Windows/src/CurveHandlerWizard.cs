@@ -524,7 +524,7 @@ namespace CurveHandler.Windows
 				wizInstrumentComboBox.Items.IndexOf("PrisaDex Model " + modelNumber);
 		}
 
-		private bool UserConfirmsNewInstrumentModelNumber(string modelNumber)
+		internal static bool UserConfirmsNewInstrumentModelNumber(string modelNumber)
 		{
 			// The prompt is the warning text followed by the detected model number and a question
 			// mark.
